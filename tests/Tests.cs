@@ -85,17 +85,11 @@ public class ManagerAndClientTests
 	[Fact]
 	public void EtceteraTwoManagerOnDestroyLogsItsOwnStackTrace()
 	{
-		StringWriter console = new StringWriter();
 		TextWriter original = Console.Out;
+		StringWriter console = new StringWriter();
 		Console.SetOut( console );
-		try
-		{
-			new EtceteraTwoManager().OnDestroy();
-		}
-		finally
-		{
-			Console.SetOut( original );
-		}
+		new EtceteraTwoManager().OnDestroy();
+		Console.SetOut( original );
 
 		string log = console.ToString();
 		Assert.StartsWith( "EtceteraTwoManager destroyed! from here: ", log );
@@ -108,19 +102,13 @@ public class ManagerAndClientTests
 	{
 		TcpListener listener = new TcpListener( IPAddress.Loopback, 0 );
 		listener.Start();
-		try
+		int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+		using ( IrcTcpClient client = new IrcTcpClient() )
 		{
-			int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-			using ( IrcTcpClient client = new IrcTcpClient() )
-			{
-				client.Connect( IPAddress.Loopback, port );
-				Assert.True( client.Socket.Connected );
-				Assert.Equal( port, ((IPEndPoint)client.Socket.RemoteEndPoint).Port );
-			}
+			client.Connect( IPAddress.Loopback, port );
+			Assert.True( client.Socket.Connected );
+			Assert.Equal( port, ((IPEndPoint)client.Socket.RemoteEndPoint).Port );
 		}
-		finally
-		{
-			listener.Stop();
-		}
+		listener.Stop();
 	}
 }
