@@ -15,20 +15,20 @@ public class DeviceExtensionsTests
 	string method;
 	object[] args;
 
-	void answerJavaSide( object answer )
+	void recordJavaSide()
 	{
 		AndroidJavaClass.JavaSide = ( className, methodName, callArgs ) =>
 		{
 			method = methodName;
 			args = callArgs;
-			return answer;
+			return null;
 		};
 	}
 
 	[Fact]
 	public void PlayMovieHandsTheJavaSideTheCuesAsParallelArrays()
 	{
-		answerJavaSide( null );
+		recordJavaSide();
 		DeviceExtensions.PlayMovie( "intro.mp4", "1\n00:00:01,000 --> 00:00:02,500\nHello\nthere\n\n2\n01:02:03,450 --> 01:02:04,000\nBye\n\n", true, false, true );
 
 		Assert.Equal( "PlayMovie", method );
@@ -45,7 +45,7 @@ public class DeviceExtensionsTests
 	[Fact]
 	public void DialogsAndTheTapReachTheJavaSide()
 	{
-		answerJavaSide( null );
+		recordJavaSide();
 		DeviceExtensions.DisplaySystemMessage( "Title", "Text" );
 		Assert.Equal( "DisplaySystemMessage", method );
 		Assert.Equal( new object[]{ "Title", "Text" }, args );
