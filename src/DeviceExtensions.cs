@@ -60,7 +60,8 @@ public class DeviceExtensions
 
 	public static ParsedSRT parseSRT(string input)
 	{
-		// Blocks must be separated by exactly "\n\n"; CRLF text yields no split and fails below.
+		// Blocks are separated by a blank line; CRLF line ends are read as "\n".
+		input = input.Replace("\r\n", "\n");
 		string[] timecodes = input.Split (new string[]{"\n\n"}, StringSplitOptions.None);
 		ParsedSRT ret = new ParsedSRT();
 

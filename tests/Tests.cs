@@ -36,8 +36,9 @@ public class DeviceExtensionsTests
 	}
 
 	[Fact]
-	public void ParseSRTGivesAnEmptyMessageForNoTextAndRejectsAPeriodBeforeTheMilliseconds()
+	public void ParseSRTReadsCRLFAndGivesAnEmptyMessageForNoTextButRejectsAPeriodBeforeTheMilliseconds()
 	{
+		Assert.Equal( new[]{ "Hello\nthere", "Bye" }, DeviceExtensions.parseSRT( "1\r\n00:00:01,000 --> 00:00:02,500\r\nHello\r\nthere\r\n\r\n2\r\n00:00:03,000 --> 00:00:04,000\r\nBye\r\n\r\n" ).messages );
 		Assert.Equal( new[]{ "" }, DeviceExtensions.parseSRT( "1\n00:00:01,000 --> 00:00:02,000" ).messages );
 		Assert.Throws<IndexOutOfRangeException>( () => DeviceExtensions.parseSRT( "1\n00:00:01.000 --> 00:00:02.000\nHi" ) );
 	}
