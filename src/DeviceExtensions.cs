@@ -36,9 +36,7 @@ public class DeviceExtensions
 
 	public static string GetInstalledStore()
 	{
-		string ret = null;
-		ret = integrationClass.CallStatic<string>("GetInstalledStore");
-		return ret;
+		return integrationClass.CallStatic<string>("GetInstalledStore");
 	}
 
 	public static string GetAndroidID()
